@@ -1,0 +1,110 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+using System.Collections;
+
+namespace Vorschau3Lib {
+    // 
+    // _DVorschau3Events_SinkHelper
+    // 
+    [ClassInterface(ClassInterfaceType.None)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public sealed class _DVorschau3Events_SinkHelper : _DVorschau3Events {
+        public int m_dwCookie;
+        internal _DVorschau3Events_SinkHelper() {
+            // Zero means no advise cookie is held yet; the connection point's Advise call supplies
+            // the real cookie, which Unadvise needs later.
+            m_dwCookie = 0;
+        }
+    }
+
+    // 
+    // _DVorschau3Events_EventProvider
+    // 
+    // event provider class
+    internal sealed partial class _DVorschau3Events_EventProvider : _DVorschau3Events_Event, IDisposable {
+        private IConnectionPointContainer m_ConnectionPointContainer;
+        /// <summary>
+        /// Holds one sink helper per subscribed delegate; created in Init, so it is null until Init
+        /// has run.
+        /// </summary>
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private void Init() {
+            IConnectionPoint tmp_ConnectionPoint = null;
+            Guid tmp_guid = new Guid(
+                new byte[16] {151, 165, 10, 247, 160, 76, 103, 70, 187, 56, 226, 230, 176, 87, 90, 170});
+            // Asks the container for the connection point of the event interface identified by
+            // this GUID; the COM call fails if the control does not expose it.
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp_ConnectionPoint);
+            m_ConnectionPoint = ((IConnectionPoint)(tmp_ConnectionPoint));
+            m_aEventSinkHelpers = new ArrayList();
+        }
+
+        // constructor
+        public _DVorschau3Events_EventProvider(object container) {
+            // The cast throws InvalidCastException if the object is not a COM connection point
+            // container; Init must run before any sink is advised.
+            m_ConnectionPointContainer = (IConnectionPointContainer)container;
+        }
+
+        public void Dispose() {
+            // Shares the cleanup path with finalization; SuppressFinalize afterwards keeps the
+            // finalizer from running that cleanup a second time.
+            Finalize();
+            GC.SuppressFinalize(this);
+        }
+    }
+
+    // 
+    // Vorschau3Class
+    // 
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces("Vorschau3Lib._DVorschau3Events\0\0")]
+    [Guid("B999AD46-746E-4B0E-8700-ED7694440479")]
+    [ComImport()]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
+    public class Vorschau3Class : _DVorschau3, Vorschau3, _DVorschau3Events_Event {
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(9)]
+        public virtual extern bool ReleaseGraphic();
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(10)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public virtual extern string GetAnimationName(short number);
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(11)]
+        public virtual extern void RefreshTextures();
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(-552)]
+        public virtual extern void AboutBox();
+    }
+
+    // 
+    // _DVorschau3
+    // 
+    [Guid("F4D34D15-1B9A-4659-A81F-08B03F366ABE")]
+    [ComImport()]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _DVorschau3 {
+        /// <summary>
+        /// Dispatch IDs here must match Vorschau3Class, since calls go through IDispatch by DispId,
+        /// not by name.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(9)]
+        bool ReleaseGraphic();
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(10)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        string GetAnimationName(short number);
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(11)]
+        void RefreshTextures();
+        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
+        [DispId(-552)]
+        void AboutBox();
+    }
+}
