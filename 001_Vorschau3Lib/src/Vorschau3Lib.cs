@@ -6,6 +6,34 @@ using System.Collections;
 
 namespace Vorschau3Lib {
     // 
+    // _DVorschau3Events
+    // 
+    [Guid("F70AA597-4CA0-4667-BB38-E2E6B0575AAA")]
+    [ComImport()]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _DVorschau3Events {
+    }
+
+    // 
+    // _DVorschau3Events_Event
+    // 
+    [ComEventInterface(typeof(_DVorschau3Events), typeof(_DVorschau3Events_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public interface _DVorschau3Events_Event {
+    }
+
+    // 
+    // Vorschau3
+    // 
+    [Guid("F4D34D15-1B9A-4659-A81F-08B03F366ABE")]
+    [ComImport()]
+    [CoClass(typeof(Vorschau3Class))]
+    public interface Vorschau3 : _DVorschau3, _DVorschau3Events_Event {
+    }
+
+    // 
     // _DVorschau3Events_SinkHelper
     // 
     [ClassInterface(ClassInterfaceType.None)]
@@ -47,6 +75,19 @@ namespace Vorschau3Lib {
             // The cast throws InvalidCastException if the object is not a COM connection point
             // container; Init must run before any sink is advised.
             m_ConnectionPointContainer = (IConnectionPointContainer)container;
+        }
+
+        public void Finalize() {
+            try {
+                if (m_ConnectionPoint != null) {
+                    foreach (_DVorschau3Events_SinkHelper tmp_SinkHelper in m_aEventSinkHelpers) {
+                        m_ConnectionPoint.Unadvise(tmp_SinkHelper.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                }
+            }
+            catch (Exception) {
+            }
         }
 
         public void Dispose() {
