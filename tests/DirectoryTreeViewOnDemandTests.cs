@@ -16,6 +16,7 @@ namespace Tests
          Directory.CreateDirectory(Path.Combine(resBase, "Loks"));
          Directory.CreateDirectory(Path.Combine(resBase, "Wagen"));
          File.WriteAllText(Path.Combine(resBase, "Kran.gsb"), "");
+         File.WriteAllText(Path.Combine(resBase, "Lok.GSB"), "");
          File.WriteAllText(Path.Combine(resBase, "Kran.txt"), "");
 
          RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Software\Software Untergrund\EEXP");
@@ -34,7 +35,7 @@ namespace Tests
             Assert.Equal("", root.Nodes.Cast<TreeNode>().Single().Text);
 
             root.Expand();
-            Assert.Equal(new[] { "Kran.gsb", "Loks", "Wagen" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+            Assert.Equal(new[] { "Kran.gsb", "Lok.GSB", "Loks", "Wagen" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
             TreeNode wagen = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "Wagen");
             Assert.Equal("", wagen.Nodes.Cast<TreeNode>().Single().Text);
 

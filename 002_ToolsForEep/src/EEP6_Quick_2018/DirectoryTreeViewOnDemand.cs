@@ -47,8 +47,8 @@ namespace EEP6_Quick_2018
                else if (fsiType == typeof(FileInfo))
                {
                   FileInfo fi = (FileInfo) fsi;
-                  // The comparison is case-sensitive, so a file named Model.GSB is not listed.
-                  if (Path.GetExtension(fi.FullName) == ".gsb")
+                  // The extension is compared ignoring case, as Windows does, so Model.GSB is listed too.
+                  if (string.Equals(Path.GetExtension(fi.FullName), ".gsb", System.StringComparison.OrdinalIgnoreCase))
                   {
                      TreeNode node = new TreeNode(fi.Name);
                      if (ImageList != null && ImageList.Images.Count > 2)
