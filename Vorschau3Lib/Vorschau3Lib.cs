@@ -61,12 +61,11 @@ namespace Vorschau3Lib {
         private IConnectionPoint m_ConnectionPoint;
         private void Init() {
             IConnectionPoint tmp_ConnectionPoint = null;
-            Guid tmp_guid = new Guid(
-                new byte[16] {151, 165, 10, 247, 160, 76, 103, 70, 187, 56, 226, 230, 176, 87, 90, 170});
+            Guid tmp_guid = typeof(_DVorschau3Events).GUID;
             // Asks the container for the connection point of the event interface identified by
             // this GUID; the COM call fails if the control does not expose it.
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp_ConnectionPoint);
-            m_ConnectionPoint = ((IConnectionPoint)(tmp_ConnectionPoint));
+            m_ConnectionPoint = tmp_ConnectionPoint;
             m_aEventSinkHelpers = new ArrayList();
         }
 
