@@ -213,7 +213,7 @@ namespace ToolsForEep.EepFiles {
 			// Step count precedes a second 32-bit value that is read only to keep the stream
 			// aligned.
 			int maxSchritt = bR.ReadInt32();
-			int tmpAkuteSicht = bR.ReadInt32();
+			bR.ReadInt32();
 			// Each step is one matrix with position, read back to back with no separators.
 			for(int i = 0; i < maxSchritt; i++) {
 				this.bewegung.Add(new TransformationsMatrixMitPosition(bR));
